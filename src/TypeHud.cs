@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Says whether the HUD value counts up or down.
+/// </summary>
+public enum TypeHud
+{
+    Increasing,
+    Decreasing,
+}
