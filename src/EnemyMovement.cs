@@ -3,14 +3,14 @@ using UnityEngine;
 public class EnemyMovement : MonoBehaviour
 {
 
-    RCC_CarControllerV3 enimCarController;
+    RCC_CarControllerV3 enemyCarController;
     public GameObject partCol;
     GameObject player;
 
     // Start is called before the first frame update
     void Start()
     {
-        enimCarController = GetComponent<RCC_CarControllerV3>();
+        enemyCarController = GetComponent<RCC_CarControllerV3>();
         // The part stays hidden except while the player is inside this trigger.
         partCol.SetActive(false);
 

@@ -22,7 +22,7 @@ public class PlayerReSpawned : MonoBehaviour
     public GameObject playerReSpawnPrefab;
     public Vector3 pPos;
     public float vpos;
-    float timmer;
+    float timer;
     bool tik;
     // Start is called before the first frame update
     void Start()
@@ -31,7 +31,7 @@ public class PlayerReSpawned : MonoBehaviour
         blackPanel.SetActive(false);
         once = false;
         endvalue = 0;
-        timmer = 0;
+        timer = 0;
         tik = false;
     }
 
@@ -49,9 +49,9 @@ public class PlayerReSpawned : MonoBehaviour
             if(!once)
             {
             StartCoroutine(HudOff());
-            timmer +=Time.deltaTime;
+            timer +=Time.deltaTime;
             // A respawn waits until respwanValue has stayed positive for more than 2 seconds.
-            if(timmer>2)
+            if(timer>2)
             {
             // The sequence is 0.4, 0.8, 1.2. So two respawns spawn a car, and the third loads
             // scene 7 instead.
@@ -69,7 +69,7 @@ public class PlayerReSpawned : MonoBehaviour
             }
             else
             {
-                timmer = 0;
+                timer = 0;
             }
            
         }

@@ -9,13 +9,13 @@ using UnityEngine;
 public class WayCam : MonoBehaviour
 {
     bool once;
-    float timmer;
+    float timer;
     public int keyV;
 
     // Start is called before the first frame update
     void Start()
     {
-        timmer = 0;
+        timer = 0;
     }
 
     // Update is called once per frame
@@ -23,17 +23,17 @@ public class WayCam : MonoBehaviour
     {
         if(once)
         {
-            timmer +=Time.deltaTime;
+            timer +=Time.deltaTime;
             // Cooldown: once clears 6 seconds after being set, and the timer stays at zero while
             // once is false.
-            if(timmer>6)
+            if(timer>6)
             {
                 once = false;
             }
         }
         else
         {
-            timmer = 0;
+            timer = 0;
         }
         
     }
