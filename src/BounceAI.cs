@@ -11,13 +11,13 @@ public class BounceAI : MonoBehaviour
     public float power = 10f;
     bool once;
 
-    bool tik2;
+    bool showPopUp;
     public GameObject popUpText;
     public GameObject num3point, num10point;
 
     void Start()
     {
-        tik2 = false;
+        showPopUp = false;
         popUpText.GetComponent<Text>().enabled = false;
         num3point.SetActive(false);
         num10point.SetActive(false);
@@ -30,7 +30,7 @@ public class BounceAI : MonoBehaviour
         // continuously with a lag.
         Invoke("Dester", 0.5f);
 
-       if(tik2==true)
+       if(showPopUp)
         {
             popUpText.GetComponent<Text>().enabled = true;
             popUpText.GetComponent<Text>().text = popUpCount +" + ";
@@ -132,8 +132,8 @@ public class BounceAI : MonoBehaviour
     /// </summary>
     IEnumerator PopStart()
     {
-        tik2 = true;
+        showPopUp = true;
             yield return new WaitForSeconds(1);
-        tik2 = false;
+        showPopUp = false;
     }
 }

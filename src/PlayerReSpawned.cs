@@ -23,7 +23,7 @@ public class PlayerReSpawned : MonoBehaviour
     public Vector3 pPos;
     public float vpos;
     float timer;
-    bool tik;
+    bool keepHudOff;
     // Start is called before the first frame update
     void Start()
     {
@@ -32,16 +32,16 @@ public class PlayerReSpawned : MonoBehaviour
         once = false;
         endvalue = 0;
         timer = 0;
-        tik = false;
+        keepHudOff = false;
     }
 
     // Update is called once per frame
     void Update()
     {
-        if(tik)
+        if(keepHudOff)
         {
-            // Keeps the HUD off every frame while tik is set, which lasts 5 seconds after HudOff
-            // starts.
+            // Keeps the HUD off every frame while keepHudOff is set, which lasts 5 seconds after
+            // HudOff starts.
             GameObject.FindGameObjectWithTag("HudSystem").GetComponent<bl_HudManager>().enabled = false;
         }
         if(respwanValue>0)
@@ -108,9 +108,9 @@ public class PlayerReSpawned : MonoBehaviour
     }
     IEnumerator HudOff()
     {
-        tik = true;
+        keepHudOff = true;
         yield return new WaitForSeconds(5);
-        tik = false;
+        keepHudOff = false;
         GameObject.FindGameObjectWithTag("HudSystem").GetComponent<bl_HudManager>().enabled = true;
     }
 
