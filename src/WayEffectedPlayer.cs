@@ -21,7 +21,7 @@ public class WayEffectedPlayer : MonoBehaviour
         {
             // Stores this zone's position and angleWay as the next respawn point and yaw. The
             // RespawnPos object needs a PlayerReSpawned component.
-            GameObject.FindGameObjectWithTag("RespawnPos").GetComponent<PlayerReSpawned>().pPos = new Vector3(transform.position.x,transform.position.y,transform.position.z);
+            GameObject.FindGameObjectWithTag("RespawnPos").GetComponent<PlayerReSpawned>().pPos = transform.position;
             GameObject.FindGameObjectWithTag("RespawnPos").GetComponent<PlayerReSpawned>().vpos = angleWay;
         }
     }
